@@ -340,7 +340,6 @@ namespace JalmeVo
 			this.b0.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
 			this.b0.WordWrap = false;
 			this.b0.GotFocus += new System.EventHandler(this.bGotFocus);
-			this.b0.Validating += new System.ComponentModel.CancelEventHandler(this.onValidate);
 			this.b0.TextChanged += new System.EventHandler(this.xCodeChanged);
 			// 
 			// b1
@@ -763,6 +762,7 @@ namespace JalmeVo
 			// 
 			this.toolBar.Buttons.Add(this.saveFile);
 			this.toolBar.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.toolBar_ButtonClick);
+			this.toolBar.Dock = System.Windows.Forms.DockStyle.Bottom;
 			// 
 			// label2
 			// 
@@ -1012,7 +1012,7 @@ namespace JalmeVo
 			CybeNex.sdir o = new CybeNex.sdir(CybeNex.sdir.Mode.OPEN, typeof(JalmeVo).Namespace.ToString());
 			if (o.ShowDialog()==DialogResult.OK)
 			{
-					FN.Text=o.SelectedPath+@"\"+ o.SelectedFile;
+					FN.Text=o.SelectedPath+Path.DirectorySeparatorChar+ o.SelectedFile;
 					try
 					{
 						fStream = new FileStream(FN.Text, FileMode.Open, FileAccess.ReadWrite);
@@ -1429,6 +1429,25 @@ namespace JalmeVo
 			}
 		}
 
+		private void StateChanged(object sender, System.EventArgs e)
+		{
+			if ((fileLoaded) && (currentByte!=-1) && (((CheckBox)sender).Focused))
+			{
+				int b=0;
+				if (binBox1.Checked) b|=0x80;
+				if (binBox2.Checked) b|=0x40;
+				if (binBox3.Checked) b|=0x20;
+				if (binBox4.Checked) b|=0x10;
+				if (binBox5.Checked) b|=0x08;
+				if (binBox6.Checked) b|=0x04;
+				if (binBox7.Checked) b|=0x02;
+				if (binBox8.Checked) b|=0x01;
+				buffer[currentByte]=(byte)b;
+				tbs[currentByte].Text=buffer[currentByte].ToString("X2");
+				FillAdditional();
+			}
+		}
+
 		private void addressChanged(object sender, System.EventArgs e)
 		{
 			int i = addressBox.SelectionStart;
@@ -1485,9 +1504,9 @@ namespace JalmeVo
 					{
 						fStream.Close();
 					
-						File.Copy(fullFileName,o.SelectedPath+@"\"+o.SelectedFile,true);
-						fStream=new FileStream(o.SelectedPath+@"\"+o.SelectedFile,FileMode.Open,FileAccess.ReadWrite);
-						fullFileName=o.SelectedPath+@"\"+o.SelectedFile;
+						File.Copy(fullFileName,o.SelectedPath+Path.DirectorySeparatorChar+o.SelectedFile,true);
+						fStream=new FileStream(o.SelectedPath+Path.DirectorySeparatorChar+o.SelectedFile,FileMode.Open,FileAccess.ReadWrite);
+						fullFileName=o.SelectedPath+Path.DirectorySeparatorChar+o.SelectedFile;
 						curFileName=Path.GetFileName(fullFileName);
 						Save();
 					}

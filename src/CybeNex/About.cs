@@ -59,6 +59,7 @@ namespace CybeNex
 			linkLabel.TextAlign = ContentAlignment.TopCenter;
 
 			Controls.Add(linkLabel);
+			linkLabel.MouseDown += new MouseEventHandler(LinkLabelMouseDown);
 
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MouseDown += new MouseEventHandler(LinkClick);
@@ -117,6 +118,12 @@ namespace CybeNex
 			}
 		}
 
+		private void LinkLabelMouseDown(object sender, MouseEventArgs e)
+		{
+			LinkClick(sender, new MouseEventArgs(e.Button, e.Clicks, e.X + linkLabel.Location.X, e.Y + linkLabel.Location.Y, e.Delta));
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
 		public class ProcessInfo 
 		{ 
 			// Constructor 

@@ -29,6 +29,12 @@ namespace CybeNex
 		private TextBox saveFileBox;
 		private bool reallyClose;
 
+		public class Mode
+		{
+			public const int OPEN = 1;
+			public const int SAVE = 2;
+		}
+
 		public string SelectedPath
 		{
 			get { return path; }
@@ -109,6 +115,7 @@ namespace CybeNex
 			this.dirToolbar.Buttons.Add(this.OkButton);
 			this.dirToolbar.Buttons.Add(this.CancelButton);
 			this.dirToolbar.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.dirToolbar_ButtonClick);
+			this.dirToolbar.Dock = System.Windows.Forms.DockStyle.Bottom;
 			// 
 			// toolBarButton1
 			// 
@@ -172,13 +179,13 @@ namespace CybeNex
 							while( node.Parent != null )
 							{
 								node = node.Parent;
-								if( node.Text != "\\" )
+								if( node.Text != Path.DirectorySeparatorChar.ToString() )
 								{
-									path = node.Text + "\\" + path;
+									path = node.Text + Path.DirectorySeparatorChar + path;
 								}
 								else
 								{
-									path = "\\" + path;
+									path = Path.DirectorySeparatorChar + path;
 								}
 							}
 							DialogResult = DialogResult.OK;
@@ -218,13 +225,13 @@ namespace CybeNex
 							while( node.Parent != null )
 							{
 								node = node.Parent;
-								if( node.Text != "\\" )
+								if( node.Text != Path.DirectorySeparatorChar.ToString() )
 								{
-									path = node.Text + "\\" + path;
+									path = node.Text + Path.DirectorySeparatorChar + path;
 								}
 								else
 								{
-									path = "\\" + path;
+									path = Path.DirectorySeparatorChar + path;
 								}
 							}
 							currentFile = saveFileBox.Text;
@@ -256,13 +263,13 @@ namespace CybeNex
 				filesList.Visible = false;
 				saveFileBox.Visible = false;
 				saveFileBox.Enabled = false;
-				this.treeView1.Size = new Size(this.ClientSize.Width, this.ClientSize.Height);
+				this.treeView1.Size = new Size(this.ClientSize.Width, this.ClientSize.Height - dirToolbar.Height);
 			}
 			if( mode == 1 )
 			{
 				saveFileBox.Visible = false;
 				saveFileBox.Enabled = false;
-				int hType = this.ClientSize.Height / 2;
+				int hType = (this.ClientSize.Height - dirToolbar.Height) / 2;
 				this.treeView1.Size = new Size(this.ClientSize.Width, hType);
 				this.filesList.Size = new Size(this.ClientSize.Width, hType);
 				this.filesList.Location = new System.Drawing.Point(0, hType + 1);
@@ -270,7 +277,7 @@ namespace CybeNex
 			if( mode == 2 )
 			{
 				ip.Enabled = true;
-				int hType = this.ClientSize.Height - ip.Bounds.Height - this.saveFileBox.Size.Height;
+				int hType = this.ClientSize.Height - dirToolbar.Height - ip.Bounds.Height - this.saveFileBox.Size.Height;
 				this.treeView1.Size = new Size(this.ClientSize.Width, hType);
 				this.saveFileBox.Location = new System.Drawing.Point(0, this.treeView1.Size.Height + 1);
 				this.saveFileBox.Size = new Size(this.ClientSize.Width, this.saveFileBox.Size.Height);
@@ -280,20 +287,20 @@ namespace CybeNex
 			}
 
 			TreeNode node = new TreeNode();
-			node.Text = "\\";
+			node.Text = Path.DirectorySeparatorChar.ToString();
 
 			node.ImageIndex = 2;
 			node.SelectedImageIndex = 3;
 
 			this.treeView1.Nodes.Add(node);
 
-			string[] todirs = Directory.GetDirectories("\\");
+			string[] todirs = Directory.GetDirectories(Path.DirectorySeparatorChar.ToString());
 			Array.Sort( todirs );
 
 			foreach(String dir in todirs)
 			{
 				TreeNode childDir = new TreeNode();
-				childDir.Text = dir.Replace("\\", "");
+				childDir.Text = dir.Replace(Path.DirectorySeparatorChar.ToString(), "");
 				childDir.ImageIndex = 2;
 				childDir.SelectedImageIndex = 3;
 				node.Nodes.Add(childDir);
@@ -314,13 +321,13 @@ namespace CybeNex
 					while( node.Parent != null )
 					{
 						node = node.Parent;
-						if( node.Text != "\\" )
+						if( node.Text != Path.DirectorySeparatorChar.ToString() )
 						{
-							path = node.Text + "\\" + path;
+							path = node.Text + Path.DirectorySeparatorChar + path;
 						}
 						else
 						{
-							path = "\\" + path;
+							path = Path.DirectorySeparatorChar + path;
 						}
 					}
 
@@ -347,13 +354,13 @@ namespace CybeNex
 			while( node.Parent != null )
 			{
 				node = node.Parent;
-				if( node.Text != "\\" )
+				if( node.Text != Path.DirectorySeparatorChar.ToString() )
 				{
-					path = node.Text + "\\" + path;
+					path = node.Text + Path.DirectorySeparatorChar + path;
 				}
 				else
 				{
-					path = "\\" + path;
+					path = Path.DirectorySeparatorChar + path;
 					break;
 				}
 			}
@@ -367,7 +374,7 @@ namespace CybeNex
 			{
 				TreeNode childDir = new TreeNode();
 				childDir.Text = dir.Replace(path, "");
-				childDir.Text = childDir.Text.Replace("\\", "");
+				childDir.Text = childDir.Text.Replace(Path.DirectorySeparatorChar.ToString(), "");
 				childDir.ImageIndex = 2;
 				childDir.SelectedImageIndex = 3;
 				e.Node.Nodes.Add(childDir);
