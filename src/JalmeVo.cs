@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace JalmeVo
 {
@@ -1015,6 +1016,8 @@ namespace JalmeVo
 					FN.Text=o.SelectedPath+Path.DirectorySeparatorChar+ o.SelectedFile;
 					try
 					{
+						if (fStream!=null)
+							fStream.Close();
 						fStream = new FileStream(FN.Text, FileMode.Open, FileAccess.ReadWrite);
 						
 						if (fStream!=null)
@@ -1058,27 +1061,24 @@ namespace JalmeVo
 			bool found;
 			for(int i=0; i<bufferLength; i++)
 			{
-				if (buffer[i]!=initBuffer[i])
+				found=false;
+				foreach (CB cb in al)
 				{
-					found=false;
-					foreach (CB cb in al)
+					if (cb.position == streamPosition+i)
 					{
-						if (cb.position == streamPosition+i)
-						{
-							found=true;
-							cb.newByte=buffer[i];
-							break;
-						}
-					}
-					if (!found)
-					{
-						//we did not find that byte in our list, adding...
-						CB cb = new CB();
-						cb.position=streamPosition+i;
+						found=true;
 						cb.newByte=buffer[i];
-						cb.oldByte=initBuffer[i];
-						al.Add(cb);
+						break;
 					}
+				}
+				if ((!found) && (buffer[i]!=initBuffer[i]))
+				{
+					//we did not find that byte in our list, adding...
+					CB cb = new CB();
+					cb.position=streamPosition+i;
+					cb.newByte=buffer[i];
+					cb.oldByte=initBuffer[i];
+					al.Add(cb);
 				}
 			}
 			
@@ -1116,6 +1116,11 @@ namespace JalmeVo
 				fStream.Position=streamPosition;
 				bufferLength=fStream.Read(buffer,0,32);
 				buffer.CopyTo(initBuffer,0);
+				foreach (CB cb in al)
+				{
+					if (cb.position>=streamPosition && cb.position<(streamPosition+bufferLength))
+						buffer[(int)(cb.position-streamPosition)]=cb.newByte;
+				}
 
 				fillBufferBox();
 
@@ -1316,7 +1321,7 @@ namespace JalmeVo
 			if ((fileLoaded) && (currentByte!=-1) && (tbs[currentByte].Focused))
 			{
 				int i = tbs[currentByte].SelectionStart;
-				tbs[currentByte].Text=tbs[currentByte].Text.ToUpper().Trim(delim.ToCharArray());
+				tbs[currentByte].Text=Regex.Replace(tbs[currentByte].Text.ToUpper(),"[^0-9A-F]","");
 				tbs[currentByte].SelectionStart=i;
 				if (tbs[currentByte].Text!="")
 				{
@@ -1357,7 +1362,15 @@ namespace JalmeVo
 			findChanges();
 			if (fStream==null)
 				return;
-			long addr = Convert.ToInt64(addressBox.Text,16);
+			long addr;
+			try
+			{
+				addr = Convert.ToInt64(addressBox.Text,16);
+			}
+			catch (Exception)
+			{
+				addr = fStream.Length;
+			}
 			if (addr>=fStream.Length)
 			{
 				MessageBox.Show("Address is out of range, staying where we were..");
@@ -1384,7 +1397,7 @@ namespace JalmeVo
 			{
 				decimalEdit=true;
 				int i = decimalBox.SelectionStart;
-				decimalBox.Text=decimalBox.Text.ToUpper().TrimEnd((delim+"ABCDEF").ToCharArray());
+				decimalBox.Text=Regex.Replace(decimalBox.Text,"[^0-9]","");
 				decimalBox.SelectionStart=i;
 				if (decimalBox.Text!="")
 				{
@@ -1415,7 +1428,14 @@ namespace JalmeVo
 			{
 				if (charBox.Text!="")
 				{
-					buffer[currentByte]=Convert.ToByte(charBox.Text[0]);
+					try
+					{
+						buffer[currentByte]=Convert.ToByte(charBox.Text[0]);
+					}
+					catch (OverflowException)
+					{
+						//no byte holds that symbol, keeping the one we had
+					}
 					tbs[currentByte].Text=Convert.ToString(buffer[currentByte],16).ToUpper();
 					if ((tbs[currentByte].Text.Length<2) && (!tbs[currentByte].Focused))
 						tbs[currentByte].Text="0"+tbs[currentByte].Text;
@@ -1515,6 +1535,8 @@ namespace JalmeVo
 				catch (Exception ex)
 				{
 					MessageBox.Show("Exception:"+ex.Message,"JalmeVo",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1);
+					if (!fStream.CanRead)
+						fStream=new FileStream(fullFileName,FileMode.Open,FileAccess.ReadWrite);
 				}
 			}
 

@@ -373,7 +373,7 @@ namespace CybeNex
 			foreach(String dir in todirs)
 			{
 				TreeNode childDir = new TreeNode();
-				childDir.Text = dir.Replace(path, "");
+				childDir.Text = dir.Substring(path.Length);
 				childDir.Text = childDir.Text.Replace(Path.DirectorySeparatorChar.ToString(), "");
 				childDir.ImageIndex = 2;
 				childDir.SelectedImageIndex = 3;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
@@ -10,7 +11,10 @@ namespace JalmeVo.Tests
 		[Fact]
 		public void FolderModeGivesTheChosenFolder()
 		{
-			string dir = Path.GetDirectoryName(Ui.TempFile("data.bin", new byte[0]));
+			// a folder whose name begins with its parent's: the tree must show the whole name
+			string top = Path.GetTempPath().Split(Path.DirectorySeparatorChar)[1];
+			string dir = Path.Combine(Path.GetTempPath(), top + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
 			CybeNex.sdir d = new CybeNex.sdir(0, "JalmeVo");
 			Ui.OnDialog(delegate(Form f)
 			{

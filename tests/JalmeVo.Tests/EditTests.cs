@@ -31,6 +31,8 @@ namespace JalmeVo.Tests
 		{
 			JalmeVo w = Ui.Open(Ui.TempFile("data.bin", Ui.Bytes(0x41, 40)));
 			Ui.Box(w, "b1").Focus();
+			Ui.Box(w, "b1").Text = "7 ";
+			Assert.Equal("7", Ui.Box(w, "decimalBox").Text);
 			Ui.Box(w, "b1").Text = "7a";
 			Assert.Equal("122", Ui.Box(w, "decimalBox").Text);
 			Ui.Box(w, "b2").Focus();
@@ -40,11 +42,16 @@ namespace JalmeVo.Tests
 			Ui.Box(w, "decimalBox").Text = "300";
 			Assert.Equal("30", Ui.Box(w, "decimalBox").Text);
 			Assert.Equal("1E", Ui.Box(w, "b2").Text);
+			Ui.Box(w, "decimalBox").Text = "1A2";
+			Assert.Equal("0C", Ui.Box(w, "b2").Text);
 			Ui.Box(w, "b3").Focus();
 			Ui.Box(w, "charBox").Focus();
 			Ui.Box(w, "charBox").Text = "!";
 			Assert.Equal("21", Ui.Box(w, "b3").Text);
 			Assert.Equal("33", Ui.Box(w, "decimalBox").Text);
+			Ui.Box(w, "charBox").Text = "\u20ac";
+			Assert.Equal("21", Ui.Box(w, "b3").Text);
+			Assert.Equal("!", Ui.Box(w, "charBox").Text);
 			w.Close();
 		}
 

@@ -13,11 +13,16 @@ namespace JalmeVo.Tests
 			JalmeVo w = Ui.Open(Ui.TempFile("data.bin", Ui.Bytes(0x41, 40)));
 			Ui.Box(w, "b9").Focus();
 			Ui.Box(w, "b9").Text = "00";
-			((VScrollBar)Ui.Field(w, "vScrollBar")).Value = 1;
+			VScrollBar bar = (VScrollBar)Ui.Field(w, "vScrollBar");
+			// a click on the scrollbar takes the focus from the cell
+			bar.Focus();
+			bar.Value = 1;
 			Assert.Equal("00000008", ((Label)Ui.Field(w, "l1")).Text);
 			Assert.Equal("49", Ui.Box(w, "b0").Text);
 			Assert.Equal("00", Ui.Box(w, "b1").Text);
 			Assert.Equal(Color.Yellow, Ui.Box(w, "b1").BackColor);
+			Ui.Box(w, "b1").Focus();
+			Assert.Equal("0", Ui.Box(w, "decimalBox").Text);
 			w.Close();
 		}
 
@@ -33,7 +38,10 @@ namespace JalmeVo.Tests
 			Ui.Box(w, "addressBox").Text = "28";
 			Ui.Answer("OK", said);
 			((Button)Ui.Field(w, "applyButton")).PerformClick();
-			Assert.Equal(new string[] { "Address is out of range, staying where we were.." }, said);
+			Ui.Box(w, "addressBox").Text = "1G2";
+			Ui.Answer("OK", said);
+			((Button)Ui.Field(w, "applyButton")).PerformClick();
+			Assert.Equal(new string[] { "Address is out of range, staying where we were..", "Address is out of range, staying where we were.." }, said);
 			Assert.Equal("0000001A", ((Label)Ui.Field(w, "l1")).Text);
 			Assert.Equal("5B", Ui.Box(w, "b0").Text);
 			w.Close();

@@ -14,6 +14,11 @@ namespace JalmeVo.Tests
 			JalmeVo w = Ui.Open(file);
 			Ui.Box(w, "b3").Focus();
 			Ui.Box(w, "b3").Text = "00";
+			Ui.Box(w, "b4").Focus();
+			Ui.Box(w, "b4").Text = "00";
+			Ui.Box(w, "b3").Focus();
+			Ui.Box(w, "b4").Focus();
+			Ui.Box(w, "b4").Text = "45";
 			List<string> said = new List<string>();
 			Ui.Answer("No", said);
 			((MenuItem)Ui.Field(w, "menuItem6")).PerformClick();
@@ -49,6 +54,21 @@ namespace JalmeVo.Tests
 			Assert.Equal(expected, File.ReadAllBytes(Path.Combine(dir, "copy.bin")));
 			Assert.Equal(Ui.Bytes(0x41, 40), File.ReadAllBytes(file));
 			Assert.Equal("copy.bin", Ui.Box(w, "FN").Text);
+			Directory.CreateDirectory(Path.Combine(dir, "sub"));
+			Ui.Box(w, "b4").Focus();
+			Ui.Box(w, "b4").Text = "00";
+			Ui.OnDialog(delegate(Form d)
+			{
+				Ui.Browse(d, dir);
+				Ui.Box(d, "saveFileBox").Text = "sub";
+				Ui.Answer("OK", said);
+				Ui.Press(d, "dirToolbar", 1);
+			});
+			((MenuItem)Ui.Field(w, "menuItem7")).PerformClick();
+			Ui.Answer("Yes", said);
+			((MenuItem)Ui.Field(w, "menuItem6")).PerformClick();
+			expected[4] = 0;
+			Assert.Equal(expected, File.ReadAllBytes(Path.Combine(dir, "copy.bin")));
 			w.Close();
 		}
 	}

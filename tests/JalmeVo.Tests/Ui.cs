@@ -106,6 +106,11 @@ namespace JalmeVo.Tests
 		{
 			JalmeVo w = new JalmeVo();
 			w.Show();
+			return Open(w, file);
+		}
+
+		public static JalmeVo Open(JalmeVo w, string file)
+		{
 			OnDialog(delegate(Form d)
 			{
 				Browse(d, Path.GetDirectoryName(file));
