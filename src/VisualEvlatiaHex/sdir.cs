@@ -196,7 +196,7 @@ namespace CybeNex
 							MessageBox.Show("Choose Directory first", "Evlatia Encrypter", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 						}
 					}
-					else if( mode == 1 )
+					else if( mode == Mode.OPEN )
 					{
 						if( filesList.SelectedItem == null )
 						{
@@ -210,7 +210,7 @@ namespace CybeNex
 							Close();
 						}
 					}
-					else if( mode == 2 )
+					else if( mode == Mode.SAVE )
 					{
 						if( saveFileBox.Text == "" )
 						{
@@ -265,7 +265,7 @@ namespace CybeNex
 				saveFileBox.Enabled = false;
 				this.treeView1.Size = new Size(this.ClientSize.Width, this.ClientSize.Height - dirToolbar.Height);
 			}
-			if( mode == 1 )
+			if( mode == Mode.OPEN )
 			{
 				saveFileBox.Visible = false;
 				saveFileBox.Enabled = false;
@@ -274,7 +274,7 @@ namespace CybeNex
 				this.filesList.Size = new Size(this.ClientSize.Width, hType);
 				this.filesList.Location = new System.Drawing.Point(0, hType + 1);
 			}
-			if( mode == 2 )
+			if( mode == Mode.SAVE )
 			{
 				ip.Enabled = true;
 				int hType = this.ClientSize.Height - dirToolbar.Height - ip.Bounds.Height - this.saveFileBox.Size.Height;
@@ -312,7 +312,7 @@ namespace CybeNex
 
 		private void ReadFiles()
 		{
-			if( mode == 1 )
+			if( mode == Mode.OPEN )
 			{
 				TreeNode node = treeView1.SelectedNode;
 				if( node != null )
