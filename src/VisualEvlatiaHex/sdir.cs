@@ -269,16 +269,16 @@ namespace CybeNex
 			{
 				saveFileBox.Visible = false;
 				saveFileBox.Enabled = false;
-				int hType = (this.ClientSize.Height - dirToolbar.Height) / 2;
-				this.treeView1.Size = new Size(this.ClientSize.Width, hType);
-				this.filesList.Size = new Size(this.ClientSize.Width, hType);
-				this.filesList.Location = new System.Drawing.Point(0, hType + 1);
+				int height = (this.ClientSize.Height - dirToolbar.Height) / 2;
+				this.treeView1.Size = new Size(this.ClientSize.Width, height);
+				this.filesList.Size = new Size(this.ClientSize.Width, height);
+				this.filesList.Location = new System.Drawing.Point(0, height + 1);
 			}
 			if( mode == Mode.SAVE )
 			{
 				ip.Enabled = true;
-				int hType = this.ClientSize.Height - dirToolbar.Height - ip.Bounds.Height - this.saveFileBox.Size.Height;
-				this.treeView1.Size = new Size(this.ClientSize.Width, hType);
+				int height = this.ClientSize.Height - dirToolbar.Height - ip.Bounds.Height - this.saveFileBox.Size.Height;
+				this.treeView1.Size = new Size(this.ClientSize.Width, height);
 				this.saveFileBox.Location = new System.Drawing.Point(0, this.treeView1.Size.Height + 1);
 				this.saveFileBox.Size = new Size(this.ClientSize.Width, this.saveFileBox.Size.Height);
 				filesList.Enabled = false;
@@ -307,7 +307,7 @@ namespace CybeNex
 			}
 			node.Expand();
 
-			this.treeView1.AfterSelect += new TreeViewEventHandler(this.checkForCheckedChildrenHandler);
+			this.treeView1.AfterSelect += new TreeViewEventHandler(this.treeView1_AfterSelect);
 		}
 
 		private void ReadFiles()
@@ -344,7 +344,7 @@ namespace CybeNex
 			}
 		}
 
-		private void checkForCheckedChildrenHandler(
+		private void treeView1_AfterSelect(
 			object sender,
 			TreeViewEventArgs e)
 		{
