@@ -999,7 +999,7 @@ namespace JalmeVo
 
 		private void menuItem3_Click(object sender, System.EventArgs e)
 		{
-			CybeNex.About a = new CybeNex.About(typeof(JalmeVo).Namespace.ToString(),"JalmeVo v.1.0");
+			CybeNex.About a = new CybeNex.About(typeof(JalmeVo).Namespace,"JalmeVo v.1.0");
 			a.ShowDialog();
 			a.Dispose();
 		}
@@ -1010,7 +1010,7 @@ namespace JalmeVo
 		}
 		private void openFile()
 		{
-			CybeNex.sdir o = new CybeNex.sdir(CybeNex.sdir.Mode.OPEN, typeof(JalmeVo).Namespace.ToString());
+			CybeNex.sdir o = new CybeNex.sdir(CybeNex.sdir.Mode.OPEN, typeof(JalmeVo).Namespace);
 			if (o.ShowDialog()==DialogResult.OK)
 			{
 					FN.Text=o.SelectedPath+Path.DirectorySeparatorChar+ o.SelectedFile;
@@ -1192,7 +1192,7 @@ namespace JalmeVo
 			int _pos=-1;
 			for (int i=0; i<32;i++)
 			{
-				if ((TextBox)sender==tbs[i])
+				if (sender==tbs[i])
 				{
 					_pos=i;
 					break;
@@ -1519,7 +1519,7 @@ namespace JalmeVo
 			{
 				try 
 				{
-					CybeNex.sdir o = new CybeNex.sdir(CybeNex.sdir.Mode.SAVE, typeof(JalmeVo).Namespace.ToString());
+					CybeNex.sdir o = new CybeNex.sdir(CybeNex.sdir.Mode.SAVE, typeof(JalmeVo).Namespace);
 					if (o.ShowDialog()==DialogResult.OK)
 					{
 						fStream.Close();
